@@ -1,0 +1,58 @@
+// Stand-in for Unity's UnityEngine.EventSystems (the engine is not available here).
+using UnityEngine.UI;
+
+namespace UnityEngine.EventSystems
+{
+    public class EventSystem : Behaviour
+    {
+        static EventSystem last;
+        // The newest one; null once it is destroyed.
+        public static EventSystem current { get => last != null ? last : null; set => last = value; }
+
+        protected internal override void EngineAwake() => last = this;
+
+        public bool IsPointerOverGameObject() => IsOverUI(Input.mousePosition);
+
+        public bool IsPointerOverGameObject(int pointerId)
+        {
+            for (int i = 0; i < Input.touchCount; i++)
+                if (Input.GetTouch(i).fingerId == pointerId) return IsOverUI(Input.GetTouch(i).position);
+            return IsOverUI(Input.mousePosition);
+        }
+
+        // Whether the screen point is on an active raycast target of a Canvas.
+        static bool IsOverUI(Vector2 point)
+        {
+            foreach (var g in FindObjectsOfType<Graphic>())
+            {
+                if (!g.raycastTarget || !g.isActiveAndEnabled || !((RectTransform)g.transform).GetScreenRect().Contains(point)) continue;
+                for (var t = g.transform; t != null; t = t.parent)
+                    if (t.GetComponent<Canvas>() != null) return true;
+            }
+            return false;
+        }
+    }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) {}
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton { Left, Right, Middle }
+        public Vector2 position, pressPosition, delta;
+        public int pointerId;
+        public InputButton button;
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) {}
+    }
+
+    public interface IEventSystemHandler {}
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+    public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData eventData); }
+}
