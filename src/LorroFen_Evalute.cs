@@ -17,6 +17,7 @@ public class LorroFen_Evalute : MonoBehaviour {
     public void YesBtnClcik(Button button)
     {
         AudioPlayer.Instance.PlayUIButtonSound();
+        GameManager.instance.SetisShowEvalute();
         AnalyAdapter.getInstance().rateus();
     }
 
@@ -28,7 +29,7 @@ public class LorroFen_Evalute : MonoBehaviour {
 
     void RateSucceed()
     {
-        PlayerPrefs.SetInt("Evalute", 1);
+        PlayerPrefs.SetInt("isEvalute", 1);
         Destroy(gameObject);
     }
 

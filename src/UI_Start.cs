@@ -52,6 +52,7 @@ public class UI_Start : MonoBehaviour
     public void EvaluteBtnClick(Button button)
     {
         AudioPlayer.Instance.PlayUIButtonSound();
+        GameManager.instance.SetisShowEvalute();
         AnalyAdapter.getInstance().rateus();
     }
 

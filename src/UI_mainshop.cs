@@ -33,7 +33,7 @@ public class UI_mainshop : MonoBehaviour
     public void BuyBtnClick(Button button)
     {
         AudioPlayer.Instance.PlayUIButtonSound();
-        
+        IapManager.instance.BuyProduct(IapManager.FullVersionId);
     }
 
     public void QuitBtnClick(Button button)

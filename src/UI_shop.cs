@@ -30,6 +30,8 @@ public class UI_shop : MonoBehaviour {
 
     public void ADBtnClick(Button button) {
         AudioPlayer.Instance.PlayUIButtonSound();
+        PluginManagerAD.Instance.currentTrans = LockTrans;
+        ADManager.instance.showRewardAd("free");
     }
     /// <summary>
     /// LockTrans is the transform handed to ShowShopPage and may be null. It is hidden before the
@@ -57,7 +59,8 @@ public class UI_shop : MonoBehaviour {
     public void BuyBtnClick(Button button)
     {
         AudioPlayer.Instance.PlayUIButtonSound();
-        
+        GameData.Instance.currentIapType = (GameData.iapType)System.Enum.Parse(typeof(GameData.iapType), "IAPID_" + GameData.Instance.typeName, true);
+        IapManager.instance.BuyProduct(GameData.Instance.currentIapType.ToString());
     }
     public void QuitBtnClick(Button button) {
         AudioPlayer.Instance.PlayUIButtonSound();
