@@ -13,7 +13,7 @@ public class TouchCountDetect : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new GameObject("TouchCountDetect").AddComponent<TouchCountDetect>();
+                new GameObject("TouchCountDetect").AddComponent<TouchCountDetect>();
                 DontDestroyOnLoad(_instance.gameObject);
             }
             return _instance;
@@ -21,6 +21,12 @@ public class TouchCountDetect : MonoBehaviour
     }
 
     private TouchCount count = TouchCount.One;
+
+    // The drawing scenes carry one, so a pinch is seen even while nothing asks.
+    void Awake()
+    {
+        _instance = this;
+    }
 
     void Update()
     {

@@ -1,5 +1,6 @@
 // Shared set-up: a fresh engine and fresh game singletons for every test.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -16,6 +17,7 @@ public abstract class GameTest : IDisposable
         foreach (Type t in typeof(GameData).Assembly.GetTypes().Where(t => t.Namespace == null))
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
+        ((HashSet<string>)typeof(IapManager).GetField("purchased", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(IapManager.instance)).Clear();
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests");
     }
 

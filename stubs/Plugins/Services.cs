@@ -1,4 +1,5 @@
 // Stand-in for the ad, billing, rating, share and "more games" services (not available here).
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -33,6 +34,7 @@ public class IapManager
 {
     public const string FullVersionId = "IAPID_FullVersion";
     public static readonly IapManager instance = new IapManager();
+    readonly HashSet<string> purchased = new HashSet<string>();
 
     public void CheckIAP()
     {
@@ -57,12 +59,12 @@ public class IapManager
 
     public bool IsPurchased(string productId)
     {
-        return PlayerPrefs.GetInt("purchased_" + productId, 0) == 1;
+        return purchased.Contains(productId);
     }
 
     public void MarkPurchased(string productId)
     {
-        PlayerPrefs.SetInt("purchased_" + productId, 1);
+        purchased.Add(productId);
     }
 }
 

@@ -100,7 +100,7 @@ namespace UnityEngine
             return false;
         }
 
-        // Clicks a button, flips a toggle, or taps a world object where it is on screen; then runs a frame.
+        // Clicks a button, flips a toggle, clicks another UI object, or taps a world object where it is on screen; then runs a frame.
         public static void Click(GameObject go)
         {
             if (InputLocked() || !go.activeInHierarchy) { Step(); return; }
@@ -110,6 +110,8 @@ namespace UnityEngine
             {
                 if (button != null) { if (button.interactable && button.enabled) button.onClick.Invoke(); }
                 else if (toggle != null) toggle.isOn = !toggle.isOn;
+                else if (go.transform is RectTransform rt)
+                    Send<IPointerClickHandler>(go, h => h.OnPointerClick(new PointerEventData(EventSystem.current) { position = rt.GetScreenRect().center }));
                 else
                 {
                     Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
