@@ -1,9 +1,11 @@
 // The host: plays the Unity player's part, loading scenes, running frames and turning typed commands into input.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -50,7 +52,16 @@ static class Program
         switch (a[0])
         {
             case "load": Engine.LoadScene(a[1]); break;
-            case "wait": Engine.Wait(F(a[1])); break;
+            case "wait":
+                // frames run at the player's pace, so the real clock moves as well
+                Stopwatch clock = Stopwatch.StartNew();
+                for (int i = 1; i <= Mathf.RoundToInt(F(a[1]) / Engine.FrameTime); i++)
+                {
+                    Engine.Step();
+                    int ahead = (int)(i * Engine.FrameTime * 1000 - clock.ElapsedMilliseconds);
+                    if (ahead > 0) Thread.Sleep(ahead);
+                }
+                break;
             case "click": Engine.Click(Obj(Rest(a, 1, 0))); break;
             case "toggle":
                 Obj(Rest(a, 1, 1)).GetComponent<Toggle>().isOn = a[a.Length - 1] == "on";

@@ -17,7 +17,8 @@ public abstract class GameTest : IDisposable
         foreach (Type t in typeof(GameData).Assembly.GetTypes().Where(t => t.Namespace == null))
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
-        ((HashSet<string>)typeof(IapManager).GetField("purchased", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(IapManager.instance)).Clear();
+        foreach (FieldInfo f in typeof(IapManager).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+            ((HashSet<string>)f.GetValue(IapManager.instance)).Clear();
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests");
     }
 

@@ -216,17 +216,22 @@ public class StartJobsTests : GameTest
     }
 
     [Fact]
-    public void AdLockHiddenWhileSwitchOffAndRewardUnlocksSticker()
+    public void AdLockFollowsSwitchAndRewardUnlocksSticker()
     {
         ToDress();
         Click("Canvas/gameIn/Tools/Sticker");
+        Assert.False(Active("Canvas/gameIn/BarBox/Sticker/Content/2/lock"));
+        Assert.True(Find("Canvas/gameIn/BarBox/Sticker/Content/2").GetComponent<UGUIDrag>().enabled);
+        IapManager.instance.SetSwitch("incentive_ad");
+        Load("drawdress");
+        Click("Canvas/gameIn/Tools/Sticker");
         GameObject adLock = Find("Canvas/gameIn/BarBox/Sticker/Content/2/lock");
         UGUIDrag drag = Find("Canvas/gameIn/BarBox/Sticker/Content/2").GetComponent<UGUIDrag>();
-        Assert.False(adLock.activeSelf);
-        Assert.True(drag.enabled);
+        Assert.True(adLock.activeSelf);
+        Assert.False(drag.enabled);
         Assert.Equal((Color)new Color32(92, 92, 92, 255), adLock.transform.GetChild(0).GetComponent<Image>().color);
-        adLock.SetActive(true);
-        drag.enabled = false;
+        Engine.Drag(drag.gameObject, new Vector2(960, 600));
+        Assert.Equal(0, Find("Game/body/stickers").transform.childCount);
         Click("Canvas/gameIn/BarBox/Sticker/Content/2/lock/icon");
         Click("Canvas/gameIn/BarBox/Sticker/Content/2/lock");
         Assert.False(Printed("showRewardAd"));

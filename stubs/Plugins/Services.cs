@@ -35,6 +35,7 @@ public class IapManager
     public const string FullVersionId = "IAPID_FullVersion";
     public static readonly IapManager instance = new IapManager();
     readonly HashSet<string> purchased = new HashSet<string>();
+    readonly HashSet<string> switchesOn = new HashSet<string>();
 
     public void CheckIAP()
     {
@@ -46,10 +47,15 @@ public class IapManager
         Engine.Print("Restore");
     }
 
-    // Remote switches: all off.
+    // Remote switches: all off; only SetSwitch (tests) turns one on.
     public bool SwitchState(string name)
     {
-        return false;
+        return switchesOn.Contains(name);
+    }
+
+    public void SetSwitch(string name)
+    {
+        switchesOn.Add(name);
     }
 
     public void BuyProduct(string productId)
