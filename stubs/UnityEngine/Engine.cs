@@ -21,7 +21,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static bool buildingTemplate;
-        static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> pendingDestroy = new List<Object>();
         internal static string pendingScene;
         static double clock;
 
@@ -64,8 +64,8 @@ namespace UnityEngine
             foreach (MonoBehaviour b in behaviours)
                 if (b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
             RunCoroutines(true);
-            foreach (KeyValuePair<Object, float> d in pendingDestroy.ToList())
-                if (d.Value <= Time.time) { pendingDestroy.Remove(d); DestroyNow(d.Key); }
+            foreach (Object o in pendingDestroy.ToList()) DestroyNow(o);
+            pendingDestroy.Clear();
             if (pendingScene != null)
             {
                 string s = pendingScene;
@@ -270,9 +270,9 @@ namespace UnityEngine
             else if (was && !now) Disable(g, true);
         }
 
-        internal static void DestroyLater(Object o, float t)
+        internal static void DestroyLater(Object o)
         {
-            pendingDestroy.Add(new KeyValuePair<Object, float>(o, Time.time + t));
+            pendingDestroy.Add(o);
         }
 
         static void DestroyNow(Object o)
@@ -446,13 +446,12 @@ namespace UnityEngine
         {
             int eq = token.IndexOf('=');
             string key = token.Substring(0, eq), value = token.Substring(eq + 1);
-            if (!key.Contains('.'))
+            if (key == "layer" || key == "active" || key == "prefab")
             {
-                if (wiring) { }
-                else if (key == "layer") { go.layer = int.TryParse(value, out int l) ? l : LayerMask.NameToLayer(value); return; }
-                else if (key == "active") { go.m_active = bool.Parse(value); return; }
-                else if (key == "tag") { go.tag = value; return; }
-                if (key == "prefab" || key == "layer" || key == "active" || key == "tag") return;
+                if (wiring) return;
+                if (key == "layer") go.layer = int.TryParse(value, out int l) ? l : LayerMask.NameToLayer(value);
+                if (key == "active") go.m_active = bool.Parse(value);
+                return;
             }
             string typeName = key.Contains('.') ? key.Substring(0, key.LastIndexOf('.')) : null;
             string memberName = key.Substring(key.LastIndexOf('.') + 1);

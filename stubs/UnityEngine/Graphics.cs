@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { ARGB32 = 5 }
 
     public class Texture : Object
     {
@@ -101,7 +101,6 @@ namespace UnityEngine
     // An orthographic camera looking down +z.
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
         public int cullingMask = -1;
         public RenderTexture targetTexture;

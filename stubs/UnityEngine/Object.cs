@@ -28,8 +28,7 @@ namespace UnityEngine
         public override int GetHashCode() { return id; }
         public override string ToString() { return name; }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0); }
-        public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.DestroyLater(obj, t); }
+        public static void Destroy(Object obj) { if (!IsNull(obj)) Engine.DestroyLater(obj); }
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject g = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -59,7 +58,6 @@ namespace UnityEngine
         {
             return Engine.Scene().SelectMany(g => g.components).OfType<T>().ToArray();
         }
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
     }
 
     public sealed class GameObject : Object
@@ -68,7 +66,6 @@ namespace UnityEngine
         internal bool m_active = true, keep, template;
         internal string[] layout;
         public int layer;
-        public string tag = "Untagged";
         public Transform transform { get; private set; }
 
         public GameObject() : this("New Game Object") { }
@@ -133,7 +130,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         internal bool awoken, started;
 
         // Built-in components do their engine work here: once on first activation, then every frame.
@@ -148,15 +144,6 @@ namespace UnityEngine
         {
             return Engine.Subtree(transform).Where(g => includeInactive || g.activeInHierarchy)
                 .SelectMany(g => g.components).OfType<T>().ToArray();
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
         }
         public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
     }
@@ -187,15 +174,6 @@ namespace UnityEngine
             Engine.Resume(c);
             return c;
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopAllCoroutines() { foreach (Coroutine c in Engine.coroutines.Where(c => c.owner == this)) c.done = true; }
-        public void Invoke(string methodName, float time) { StartCoroutine(InvokeLater(methodName, time)); }
-        IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Engine.Call(this, methodName);
-        }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -257,7 +235,6 @@ namespace UnityEngine
             if (list != null) { list.Remove(this); list.Add(this); }
             else { Engine.objects.Remove(gameObject); Engine.objects.Add(gameObject); }
         }
-        public void SetAsFirstSibling() { if (m_parent != null) { m_parent.children.Remove(this); m_parent.children.Insert(0, this); } }
         public int GetSiblingIndex() { return m_parent != null ? m_parent.children.IndexOf(this) : 0; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
@@ -270,9 +247,6 @@ namespace UnityEngine
             set { m_localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
         }
         public Quaternion rotation { get { return m_rotation; } set { m_rotation = value; } }
-        public Quaternion localRotation { get { return m_rotation; } set { m_rotation = value; } }
-        public Vector3 eulerAngles { get { return m_rotation.eulerAngles; } set { m_rotation = Quaternion.Euler(value.x, value.y, value.z); } }
-        public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
         public Vector3 TransformPoint(Vector3 p) { return position + Mul(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p) { return Div(p - position, lossyScale); }
 
