@@ -117,6 +117,8 @@ static class Program
         if (text != null) info += " text=\"" + text.text + "\"";
         Sprite sprite = g.GetComponent<SpriteRenderer>()?.sprite ?? g.GetComponent<Image>()?.sprite;
         if (sprite != null) info += " sprite=" + sprite.name;
+        Camera cam = g.GetComponent<Camera>();
+        if (cam != null) info += " size=" + cam.orthographicSize.ToString("0.##", ci);
         Toggle toggle = g.GetComponent<Toggle>();
         if (toggle != null) info += " isOn=" + toggle.isOn;
         info += " pos=" + (t is RectTransform r ? r.anchoredPosition.ToString() : t.position.ToString());
