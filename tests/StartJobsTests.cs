@@ -54,6 +54,8 @@ public class StartJobsTests : GameTest
     {
         ToStart();
         Assert.Equal("Rate Us", Text("Canvas/btn_evalute/txt_evalute"));
+        Assert.Equal("Play Time (minutes)", LanguageManager.instance.GetTargetStr("Play Time"));
+        Assert.Equal("No Such Key", LanguageManager.instance.GetTargetStr("No Such Key"));
         Assert.Equal("logo_English", Find("Canvas/sign").GetComponent<Image>().sprite.name);
         Assert.True(Music().isPlaying);
         Assert.Equal("bgm_ui", Music().clip.name);
