@@ -64,8 +64,12 @@ namespace UnityEngine
             foreach (MonoBehaviour b in behaviours)
                 if (b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
             RunCoroutines(true);
-            foreach (Object o in pendingDestroy.ToList()) DestroyNow(o);
-            pendingDestroy.Clear();
+            while (pendingDestroy.Count > 0)
+            {
+                Object o = pendingDestroy[0];
+                pendingDestroy.RemoveAt(0);
+                DestroyNow(o);
+            }
             if (pendingScene != null)
             {
                 string s = pendingScene;
@@ -103,6 +107,7 @@ namespace UnityEngine
         // Clicks a button, flips a toggle, clicks another UI object, or taps a world object where it is on screen; then runs a frame.
         public static void Click(GameObject go)
         {
+            if (!go.activeInHierarchy) Print(go.name + " is not active");
             if (InputLocked() || !go.activeInHierarchy) { Step(); return; }
             Button button = go.GetComponent<Button>();
             Toggle toggle = go.GetComponent<Toggle>();
@@ -130,14 +135,13 @@ namespace UnityEngine
             if (InputLocked()) return;
             RectTransform rt = go.transform as RectTransform;
             Vector2 from = rt != null ? rt.GetScreenRect().center : (Vector2)Camera.main.WorldToScreenPoint(go.transform.position);
-            PointerEventData data = new PointerEventData(EventSystem.current) { position = from, pressPosition = from };
+            PointerEventData data = new PointerEventData(EventSystem.current) { position = from };
             Mouse(true, from);
             Step();
             Send<IBeginDragHandler>(go, h => h.OnBeginDrag(data));
             for (int i = 1; i <= 10; i++)
             {
                 Vector2 p = Vector2.Lerp(from, to, i / 10f);
-                data.delta = p - data.position;
                 data.position = p;
                 Mouse(true, p);
                 Send<IDragHandler>(go, h => h.OnDrag(data));

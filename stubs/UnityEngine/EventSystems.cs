@@ -35,7 +35,7 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
-        public Vector2 position, pressPosition, delta;
+        public Vector2 position;
         public PointerEventData(EventSystem eventSystem) {}
     }
 
