@@ -84,7 +84,7 @@ static class Program
             case "drag": Engine.Drag(Obj(Rest(a, 1, 2)), new Vector2(F(a[a.Length - 2]), F(a[a.Length - 1]))); break;
             case "send":
                 string arg = a.Length > 3 ? a[3] : null;
-                Obj(a[1]).SendMessage(a[2], arg == null ? null : bool.TryParse(arg, out bool b) ? b : float.TryParse(arg, NumberStyles.Float, ci, out float f) ? f : (object)arg);
+                Obj(a[1]).SendMessage(a[2], arg == null ? null : bool.TryParse(arg, out bool b) ? b : int.TryParse(arg, out int n) ? n : float.TryParse(arg, NumberStyles.Float, ci, out float f) ? f : (object)arg);
                 Engine.Step();
                 break;
             case "print":
