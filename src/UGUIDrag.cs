@@ -3,7 +3,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 // A sticker in the list dragged onto the picture. While dragged it follows the pointer in world
-// space and tells the UGUIDragerCheck on its object which colliders are under the pointer.
+// space and tells the UGUIDragerCheck on its object which colliders are under the pointer. The
+// event system sends nothing to it while it is disabled.
 public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
     public Action<UGUIDrag, PointerEventData> OnPrevBeginDragAction;
@@ -13,7 +14,6 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 
     public void OnBeginDrag(PointerEventData eventData)
     {
-        if (!enabled) return;
         beginPos = transform.position;
         if (OnPrevBeginDragAction != null)
         {
@@ -23,7 +23,6 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 
     public void OnDrag(PointerEventData eventData)
     {
-        if (!enabled) return;
         Vector3 worldPoint = Camera.main.ScreenToWorldPoint(eventData.position);
         transform.position = new Vector3(worldPoint.x, worldPoint.y, transform.position.z);
 
@@ -44,7 +43,6 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
     // The listeners read the hover state first, then it is reported out.
     public void OnEndDrag(PointerEventData eventData)
     {
-        if (!enabled) return;
         if (OnEndDragAction != null)
         {
             OnEndDragAction(this, eventData);

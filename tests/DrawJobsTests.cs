@@ -19,7 +19,6 @@ public class DrawJobsTests : GameTest
         for (int i = 0; i <= 5; i++) { Engine.Mouse(true, new Vector2(x0 + (x1 - x0) * i / 5, y)); Engine.Step(); }
         Engine.Mouse(false, new Vector2(x1, y)); Engine.Step();
     }
-    internal static void NoExceptions() { Assert.DoesNotContain(Engine.printed, l => l.StartsWith("Exception")); }
     internal static void LoadDress()
     {
         Texture2D t = new Texture2D(730, 730);

@@ -27,6 +27,7 @@ public abstract class GameTest : IDisposable
     protected static GameObject Find(string path) { return Engine.Find(path); }
     protected static void Click(string path) { Engine.Click(Find(path)); }
     protected static bool Printed(string text) { return Engine.printed.Any(l => l.Contains(text)); }
+    protected static void NoExceptions() { Assert.DoesNotContain(Engine.printed, l => l.StartsWith("Exception")); }
     protected static void Load(string scene)
     {
         Engine.LoadScene(scene);

@@ -31,7 +31,6 @@ public class StartJobsTests : GameTest
     static string Ago(double seconds) { return DateTime.Now.AddSeconds(-seconds).ToString("yyyy/MM/dd HH:mm:ss"); }
     static void Focus(bool on) { Find("GameManager").SendMessage("OnApplicationFocus", on); }
     static int Prompts() { return Find("Canvas").transform.Cast<Transform>().Count(t => t.name == "Evalute"); }
-    static void NoExceptions() { Assert.DoesNotContain(Engine.printed, l => l.StartsWith("Exception")); }
 
     [Fact]
     public void SplashPreparesSettingsChecksPurchasesAndOpensStart()

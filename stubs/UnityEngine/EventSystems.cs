@@ -20,15 +20,11 @@ namespace UnityEngine.EventSystems
             return IsOverUI(Input.mousePosition);
         }
 
-        // Whether the screen point is on an active raycast target of a Canvas.
+        // Whether the screen point is on an active raycast target; off a Canvas a rect is empty.
         static bool IsOverUI(Vector2 point)
         {
             foreach (var g in FindObjectsOfType<Graphic>())
-            {
-                if (!g.raycastTarget || !g.isActiveAndEnabled || !((RectTransform)g.transform).GetScreenRect().Contains(point)) continue;
-                for (var t = g.transform; t != null; t = t.parent)
-                    if (t.GetComponent<Canvas>() != null) return true;
-            }
+                if (g.raycastTarget && g.isActiveAndEnabled && ((RectTransform)g.transform).GetScreenRect().Contains(point)) return true;
             return false;
         }
     }
