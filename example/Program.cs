@@ -121,6 +121,8 @@ static class Program
         if (cam != null) info += " size=" + cam.orthographicSize.ToString("0.##", ci);
         Toggle toggle = g.GetComponent<Toggle>();
         if (toggle != null) info += " isOn=" + toggle.isOn;
+        AudioSource audio = g.GetComponent<AudioSource>();
+        if (audio != null) info += " clip=" + (audio.clip == null ? "none" : audio.clip.name) + " isPlaying=" + audio.isPlaying;
         info += " pos=" + (t is RectTransform r ? r.anchoredPosition.ToString() : t.position.ToString());
         Console.WriteLine(info);
         if (deep) foreach (Transform c in t) Print(c, depth + 1, true);

@@ -106,6 +106,7 @@ public class DrawJobsTests : GameTest
         Click("Canvas/btn_next");
         Assert.Contains(Directory.GetFiles(dir, "*.png").Except(before), f => System.Text.RegularExpressions.Regex.IsMatch(Path.GetFileName(f), @"^\d{14}\.png$"));
         Assert.NotNull(Find("Canvas/Share"));
+        Assert.False(Printed("Sound not found"));
         NoExceptions();
         Click("Canvas/btn_quit");
         Assert.Equal("Start", Engine.currentScene);
@@ -250,13 +251,15 @@ public class DrawJobsTests : GameTest
         Assert.True(music.isPlaying);
         ap.StopMusicByPath("button");
         Assert.False(music.isPlaying);
-        ap.PlayVoice("hello");
+        ap.PlayVoice("glitter");
+        Assert.True(Source("Sound/Voice/English/glitter").isPlaying);
         ap.PlayVoice("hi", "French");
-        Assert.True(Printed("Sound/Voice/English/hello") && Printed("Sound/Voice/French/hi"));
+        Assert.True(Printed("Sound/Voice/French/hi"));
+        ap.StopVoice("glitter");
         ap.OnVoice = false;
-        ap.PlayVoice("bye");
-        ap.PlayEnglishVoice("bye");
-        Assert.False(Printed("bye"));
+        ap.PlayVoice("blue");
+        ap.PlayEnglishVoice("yellow");
+        Assert.DoesNotContain(AudioManager.Instance.GetComponentsInChildren<AudioSource>(), s => s.isPlaying && s.gameObject.name.StartsWith("Sound/Voice"));
     }
 
     [Fact]
