@@ -37,17 +37,18 @@ public class AnimationEventUtil : MonoBehaviour
 
             if (null == animator || null == animator.runtimeAnimatorController)
             {
-                return;
+                continue;
             }
             RuntimeAnimatorController ac = animator.runtimeAnimatorController;
             AnimationClip[] clips = ac.animationClips;
             if (null == clips || 0 == clips.Length)
             {
-                return;
+                continue;
             }
             foreach (var clip in ac.animationClips)
             {
-                if (null != clip)
+                // A clip that already has the end event, shared or set up before, gets no second one.
+                if (null != clip && !System.Array.Exists(clip.events, e => e.functionName == "OnAnimationEnd"))
                 {
                     AnimationEvent clipEvent = new AnimationEvent();
                     // Fires at clip length plus animationLenthDelta; a 1.5 s clip with a delta of
@@ -57,8 +58,6 @@ public class AnimationEventUtil : MonoBehaviour
                     // OnAnimationEnd method name.
                     clipEvent.functionName = "OnAnimationEnd";
                     clipEvent.stringParameter = clip.name;
-                    // Each call adds one more event, so running this twice on the same clips makes
-                    // the end callback fire twice.
                     clip.AddEvent(clipEvent);
                 }
             }
@@ -85,7 +84,7 @@ public class AnimationEventUtil : MonoBehaviour
         }
         foreach (var clip in ac.animationClips)
         {
-            if (null != clip)
+            if (null != clip && !System.Array.Exists(clip.events, e => e.functionName == "OnAnimationEnd"))
             {
                 AnimationEvent clipEvent = new AnimationEvent();
                 clipEvent.time = clip.length + animationLenthDelta;

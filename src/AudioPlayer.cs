@@ -212,13 +212,10 @@ public class AudioPlayer
     /// <param name="fileName">音效名称</param>
     public void StopVoice(string fileName, string lan = "")
     {
-        // When voice is off, nothing is stopped. This assumes no voice started while it was off.
-        if (OnVoice)
-        {
-            string path = GetVoicePath(fileName, lan);
-            Debug.Log("path: " + path);
-            AudioManager.Instance.StopSoundEffect(path);
-        }
+        // Stopped whether voice is on or off, since a voice may have started before it was turned off.
+        string path = GetVoicePath(fileName, lan);
+        Debug.Log("path: " + path);
+        AudioManager.Instance.StopSoundEffect(path);
     }
     #endregion
 

@@ -77,6 +77,11 @@ public class CameraMoveCon : MonoBehaviour
                 }
             }
         }
+        else
+        {
+            // Cleared when the fingers are lifted too, so a later one-finger pan seeds again.
+            isTouchOne = false;
+        }
         CheckCameraBounds();
     }
     private void singlePointMoveCam()

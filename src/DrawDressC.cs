@@ -469,7 +469,7 @@ public class DrawDressC : MonoBehaviour
         // A placed sticker released outside the pattern is destroyed.
         if (sd.GetComponent<Sticker>().isInPattern)
         {
-            AudioPlayer.Instance.PlaySound("sticker" + UnityEngine.Random.Range(1, 2), 1f, 0);
+            AudioPlayer.Instance.PlaySound("sticker" + UnityEngine.Random.Range(1, 3), 1f, 0);
 
             return;
         }

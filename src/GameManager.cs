@@ -5,8 +5,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// Persistent manager for eye-rest breaks and rating completion. The last instance to wake becomes
-/// instance.
+/// Persistent manager for eye-rest breaks and rating completion. The first instance to wake stays;
+/// a later copy, from loading its scene again, is destroyed.
 /// </summary>
 public class GameManager : MonoBehaviour
 {
@@ -30,6 +30,11 @@ public class GameManager : MonoBehaviour
     private bool isshowEvalute = false;
     void Awake()
     {
+        if (instance != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
         instance = this;
 
         DontDestroyOnLoad(this);

@@ -11,7 +11,8 @@ public class LorroFenUIManager : MonoBehaviour {
     {
         get
         {
-            if (_instance == null)
+            // Compared as a plain reference: an object made with new counts as null to the engine.
+            if (ReferenceEquals(_instance, null))
             {
                 // Built with new rather than AddComponent, so this object sits on no GameObject.
                 // Only the page-opening methods are used through it, and they need no scene object

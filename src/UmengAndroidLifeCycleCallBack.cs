@@ -6,8 +6,17 @@ using UnityEngine;
 /// </summary>
 public class UmengAndroidLifeCycleCallBack : MonoBehaviour
 {
+    private static UmengAndroidLifeCycleCallBack instance;
+
+    // A copy from loading the scene again is destroyed, so each event is reported once.
     void Awake()
     {
+        if (instance != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
+        instance = this;
         DontDestroyOnLoad(transform.gameObject);
     }
 

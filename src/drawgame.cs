@@ -348,7 +348,7 @@ public class drawgame : MonoBehaviour
     {
         if (sd.GetComponent<Sticker>().isInPattern)
         {
-            AudioPlayer.Instance.PlaySound("sticker" + UnityEngine.Random.Range(1, 2));
+            AudioPlayer.Instance.PlaySound("sticker" + UnityEngine.Random.Range(1, 3));
         }
         else
         {

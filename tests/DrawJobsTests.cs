@@ -361,6 +361,10 @@ public class DrawJobsTests : GameTest
         for (int i = 1; i <= 20; i++) { Engine.Touch(Mid - new Vector2(100 * i, 400)); Engine.Step(); }
         Assert.Equal(0.8f * 16f / 9f, cam.transform.position.x, 2);
         Assert.Equal(0f, cam.transform.position.y, 2);
+        Engine.Touch(); Engine.Step(); Engine.Step();
+        Engine.Touch(Mid, Mid + new Vector2(0, 10), Mid + new Vector2(0, 20)); Engine.Step();
+        Engine.Touch(Mid); Engine.Step(); Engine.Step();
+        Assert.Equal(0.8f * 16f / 9f, cam.transform.position.x, 2);
         Engine.Touch(); Engine.Step();
         NoExceptions();
     }
@@ -376,12 +380,18 @@ public class DrawJobsTests : GameTest
     }
 
     [Fact]
-    public void AnimationEndReportsClipName()
+    public void AnimationEndReportsClipNameOncePerLoop()
     {
-        GameObject go = new GameObject("dragon");
-        go.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController
-        { animationClips = new[] { new AnimationClip { name = "jump", length = 0.5f } } };
+        AnimationClip clip = new AnimationClip { name = "jump", length = 0.5f };
+        GameObject dragon = new GameObject("dragon"), tail = new GameObject("tail"), go = new GameObject("body");
+        tail.transform.SetParent(dragon.transform);
+        go.transform.SetParent(dragon.transform);
+        tail.AddComponent<Armature>();
+        go.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { clip } };
         go.AddComponent<Armature>();
+        dragon.AddComponent<AnimationEventUtil>();
+        Engine.Step();
+        Assert.Single(clip.events);
         List<string> ends = new List<string>();
         go.AddComponent<AnimationEventUtil>().onAnimationEnd = e => ends.Add(e.stringParameter);
         Engine.Wait(0.4f);
@@ -402,6 +412,9 @@ public class DrawJobsTests : GameTest
         Engine.Wait(2.2f);
         Assert.Equal("Start", Engine.currentScene);
         Assert.Same(cb, Find("UmengCallBack"));
+        Load("startAnimation");
+        Engine.Step();
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<UmengAndroidLifeCycleCallBack>());
         cb.SendMessage("OnApplicationQuit");
         Assert.Equal(new[] { "Umeng.Analytics.onPause", "Umeng.Analytics.onResume", "Umeng.Analytics.onKillProcess" },
             Engine.printed.Where(l => l.StartsWith("Umeng")));

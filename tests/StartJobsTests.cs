@@ -45,6 +45,11 @@ public class StartJobsTests : GameTest
         Engine.Wait(0.3f);
         Assert.Equal("Start", Engine.currentScene);
         Assert.NotNull(Find("GameManager/GameSetting"));
+        GameManager kept = GameManager.instance;
+        Load("startAnimation");
+        Engine.Step();
+        Assert.Same(kept, GameManager.instance);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<GameManager>());
         NoExceptions();
     }
 
