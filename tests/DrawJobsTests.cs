@@ -413,7 +413,6 @@ public class DrawJobsTests : GameTest
         Assert.Equal("Start", Engine.currentScene);
         Assert.Same(cb, Find("UmengCallBack"));
         Load("startAnimation");
-        Engine.Step();
         Assert.Single(UnityEngine.Object.FindObjectsOfType<UmengAndroidLifeCycleCallBack>());
         cb.SendMessage("OnApplicationQuit");
         Assert.Equal(new[] { "Umeng.Analytics.onPause", "Umeng.Analytics.onResume", "Umeng.Analytics.onKillProcess" },

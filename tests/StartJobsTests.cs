@@ -47,7 +47,6 @@ public class StartJobsTests : GameTest
         Assert.NotNull(Find("GameManager/GameSetting"));
         GameManager kept = GameManager.instance;
         Load("startAnimation");
-        Engine.Step();
         Assert.Same(kept, GameManager.instance);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<GameManager>());
         NoExceptions();
