@@ -170,7 +170,7 @@ public class DrawDressC : MonoBehaviour
         Application.targetFrameRate = 60;
 
         // Canvas sizes are set here, before the Init calls and ResetCanvas further down in Start.
-        SetScribbleNodePos();
+        SetScribbleSize();
         
         // 加载图案
         Transform patternPrefab = Resources.Load<Transform>("Prefab/Pattern/common");
@@ -217,19 +217,13 @@ public class DrawDressC : MonoBehaviour
 
         //贴图的拖拽以及碰撞检测
         AddStickerDragEvents(stickerContent);
-        // Delegate.Combine appends to any listeners already on the sticker instead of replacing
+        // The handlers are added to any listeners already on the sticker instead of replacing
         // them.
         foreach (Transform sticker in stickerContent)
         {
-            var component = sticker.GetComponent<UGUIDragerCheck>();
-            component.onHover =
-                (UnityEngine.Events.UnityAction<GameObject, GameObject, string>)Delegate.Combine(
-                    component.onHover, new UnityEngine.Events.UnityAction<GameObject, GameObject, string>(this.OnHover));
-            UGUIDragerCheck component2 =
-                sticker.GetComponent<UGUIDragerCheck>();
-            component2.onHoverOut =
-                (UnityEngine.Events.UnityAction<GameObject, GameObject, string>)Delegate.Combine(
-                    component2.onHoverOut, new UnityEngine.Events.UnityAction<GameObject, GameObject, string>(this.OnHoverOut));
+            var drager = sticker.GetComponent<UGUIDragerCheck>();
+            drager.onHover += OnHover;
+            drager.onHoverOut += OnHoverOut;
         }
 
         //在图案上擦除
@@ -287,12 +281,12 @@ public class DrawDressC : MonoBehaviour
             if (Input.GetMouseButton(0))
             {
                 Vector3 mp = Input.mousePosition;
-                Vector3 temp = Camera.main.ScreenToWorldPoint(mp);
-                bool flag = false;
+                Vector3 worldPos = Camera.main.ScreenToWorldPoint(mp);
+                bool inPattern = false;
 
                 //检测是否都是对画图层级的物体
                 RaycastHit2D[] raycastHit2Ds =
-                    Physics2D.RaycastAll(temp, Vector2.zero, 0f, 1 << LayerMask.NameToLayer("Pattern"));
+                    Physics2D.RaycastAll(worldPos, Vector2.zero, 0f, 1 << LayerMask.NameToLayer("Pattern"));
                 if (raycastHit2Ds != null)
                 {
                     
@@ -304,7 +298,7 @@ public class DrawDressC : MonoBehaviour
 
                             if (raycastHit2Ds[i].collider.gameObject.transform == pattern)
                             {
-                                flag = true;
+                                inPattern = true;
                             }
                         }
                     }
@@ -313,10 +307,10 @@ public class DrawDressC : MonoBehaviour
            
 
 
-                if (flag)
+                if (inPattern)
                 {
                     drawPartical.gameObject.SetActive(true);
-                    drawPartical.position = temp;
+                    drawPartical.position = worldPos;
                     
                     // Play is called only when the system is stopped, because this check runs
                     // every frame while the button is held.
@@ -406,15 +400,10 @@ public class DrawDressC : MonoBehaviour
             stickerTrans.GetComponent<SpriteDrag>().OnEndDragAction += OnEndDrag;
             // 碰撞退出事件
             stickerTrans.Find("collider").gameObject.layer = LayerMask.NameToLayer("Pattern");
-            TriggerEvent component = stickerTrans.Find("collider").GetComponent<TriggerEvent>();
-            component.onTriggerExit2D =
-                (UnityEngine.Events.UnityAction<TriggerEvent, Collider2D>)Delegate.Combine(component.onTriggerExit2D,
-                    new UnityEngine.Events.UnityAction<TriggerEvent, Collider2D>(this.OnTriggerExit));
+            TriggerEvent trigger = stickerTrans.Find("collider").GetComponent<TriggerEvent>();
+            trigger.onTriggerExit2D += OnTriggerExit;
             // 碰撞进入事件
-            TriggerEvent component2 = stickerTrans.Find("collider").GetComponent<TriggerEvent>();
-            component2.onTriggerEnter2D = (UnityEngine.Events.UnityAction<TriggerEvent, Collider2D>)Delegate.Combine(
-                component2.onTriggerEnter2D,
-                new UnityEngine.Events.UnityAction<TriggerEvent, Collider2D>(this.OnTriggerEnter));
+            trigger.onTriggerEnter2D += OnTriggerEnter;
 
             AudioManager.Instance.PlaySoundEffect("sticker_place_sound",1f,0f,true);
             UIManager.instance.ShowParticle3D(transform, drag.transform.position, "Particle/Prefab/boomstar");
@@ -433,10 +422,10 @@ public class DrawDressC : MonoBehaviour
         Debug.Log("collider: " + co.transform.parent.gameObject.name);
         // The trigger sits on the child "collider", so the Sticker component is looked up on its
         // parent.
-        Sticker component = te.transform.parent.GetComponent<Sticker>();
-        if (component != null)
+        Sticker sticker = te.transform.parent.GetComponent<Sticker>();
+        if (sticker != null)
         {
-            component.isInPattern = false;
+            sticker.isInPattern = false;
         }
     }
 
@@ -457,10 +446,10 @@ public class DrawDressC : MonoBehaviour
     {
         Debug.Log("OnTriggerEnter: " + te.name);
         Debug.Log("collider: " + co.gameObject.name);
-        Sticker component = te.transform.parent.GetComponent<Sticker>();
-        if (component != null)
+        Sticker sticker = te.transform.parent.GetComponent<Sticker>();
+        if (sticker != null)
         {
-            component.isInPattern = true;
+            sticker.isInPattern = true;
         }
     }
     // 拖拽结束
@@ -482,8 +471,7 @@ public class DrawDressC : MonoBehaviour
         // Turning a toggle off also hides its bar, but only the toggle being turned on sets up a
         // mode.
         barBoxTrans.Find(toggle.name).gameObject.SetActive(toggle.isOn);
-        if (
-            toggle.isOn)
+        if (toggle.isOn)
         {
             gameInCanvas.GetComponent<RectTransform>().DOKill();
             gameInCanvas.GetComponent<RectTransform>().DOAnchorPosY(310, 1.0f);
@@ -619,7 +607,7 @@ public class DrawDressC : MonoBehaviour
 
 
     // 设置画布大小
-    public void SetScribbleNodePos()
+    public void SetScribbleSize()
     {
         // 绘画层 设置X,Y的大小
 
@@ -635,8 +623,8 @@ public class DrawDressC : MonoBehaviour
     public void NextBtnClick(Button button)
     {
         // The current time is used as the name of the saved image.
-        string str = DateTime.Now.ToString("yyyyMMddHHmmsss");
-        ScreenShotCon.instance.ShotTexSaveToPhoto(shareCam, str); //生成贴图到本地相册
+        string timeNow = DateTime.Now.ToString("yyyyMMddHHmmsss");
+        ScreenShotCon.instance.ShotTexSaveToPhoto(shareCam, timeNow); //生成贴图到本地相册
 
         // The share page is parented to the scene object named "Canvas". If none is found,
         // GameObject.Find returns null and this call fails.
@@ -652,8 +640,7 @@ public class DrawDressC : MonoBehaviour
         ADManager.instance.showInterstital("homepage");
         // OnDestroy runs when the scene changes, which stops the brush sound and removes the ad
         // event handlers.
-        SceneManager.LoadScene(
-            "Start");
+        SceneManager.LoadScene("Start");
     }
 
 

@@ -82,7 +82,7 @@ public class drawgame : MonoBehaviour
     {
         AudioPlayer.Instance.PlayBgMusic("bgm_game3");
         Application.targetFrameRate = 60;
-        SetScribbleNodePos();
+        SetScribbleSize();
         Transform patternTrans = Resources.Load<Transform>("Prefab/Pattern/" + GameData.Instance.Drawtype + "/" + GameData.Instance.DrawName);
         pattern = Instantiate(patternTrans);
         pattern.parent = bodyTrans.Find("target");
@@ -131,13 +131,11 @@ public class drawgame : MonoBehaviour
         // Drag events and hover events are wired per sticker item; items without UGUIDrag,
         // ScrollRectDragItem or UGUIDragerCheck make these loops throw.
         AddStickerDragEvents(stickerContent);
-        foreach (Transform temp in stickerContent)
+        foreach (Transform chooseTrans in stickerContent)
         {
-            Transform chooseTrans = temp.transform;
             var drager = chooseTrans.GetComponent<UGUIDragerCheck>();
-            drager.onHover += new UnityEngine.Events.UnityAction<GameObject, GameObject, string>(OnHover);
-            var drager2 = chooseTrans.GetComponent<UGUIDragerCheck>();
-            drager2.onHoverOut += OnHoverOut;
+            drager.onHover += OnHover;
+            drager.onHoverOut += OnHoverOut;
         }
         // These subscriptions are removed in OnDestroy, which keeps the long-lived ad manager from
         // calling into a destroyed scene.
@@ -242,9 +240,8 @@ public class drawgame : MonoBehaviour
     }
     private void AddStickerDragEvents(Transform stickerContent)
     {
-        foreach (Transform temp in stickerContent)
+        foreach (Transform chooseTrans in stickerContent)
         {
-            Transform chooseTrans = temp.transform;
             chooseTrans.GetComponent<UGUIDrag>().OnPrevBeginDragAction += OnPrevBeginDragAction;
             chooseTrans.GetComponent<UGUIDrag>().OnEndDragAction += OnEndDragAction;
             chooseTrans.GetComponent<ScrollRectDragItem>().onToolClick.AddListener(delegate ()
@@ -276,7 +273,7 @@ public class drawgame : MonoBehaviour
             sticker.GetComponent<SpriteRenderer>().sprite = drag.GetComponent<Image>().sprite;
             // Each placed sticker draws one order above the previous one, so the newest sticker
             // stays on top; the third sticker placed on a prefab with order 10 gets 13.
-            sticker.GetComponent<SpriteRenderer>().sortingOrder = (int)(prefab.GetComponent<SpriteRenderer>().sortingOrder + addedStickNumber);
+            sticker.GetComponent<SpriteRenderer>().sortingOrder = prefab.GetComponent<SpriteRenderer>().sortingOrder + addedStickNumber;
             sticker.GetComponent<SpriteRenderer>().enabled = true;
 
             sticker.parent = bodyTrans.Find("stickers");
@@ -323,9 +320,8 @@ public class drawgame : MonoBehaviour
     /// </summary>
     private void EnableDragSticker(bool enable)
     {
-        foreach (Transform temp in bodyTrans.Find("stickers"))
+        foreach (Transform chooseTrans in bodyTrans.Find("stickers"))
         {
-            Transform chooseTrans = temp.transform;
             chooseTrans.GetComponent<SpriteDrag>().enabled = enable;
         }
     }
@@ -352,7 +348,7 @@ public class drawgame : MonoBehaviour
         }
         else
         {
-            UnityEngine.Object.Destroy(sd.gameObject);
+            Destroy(sd.gameObject);
         }
     }
     /// <summary>
@@ -484,7 +480,7 @@ public class drawgame : MonoBehaviour
     /// Both painters must share the canvas size for the picture category; these sizes are set
     /// before the mask loads. Other category names leave the inspector values.
     /// </summary>
-    public void SetScribbleNodePos()
+    public void SetScribbleSize()
     {
         switch (GameData.Instance.Drawtype)
         {
