@@ -44,7 +44,7 @@ public class CameraMoveCon : MonoBehaviour
         if (Input.touchCount == 1)
         {
             // Panning only happens when TouchCountDetect reports More.
-            if (TouchCountDetect.Instance.GetCcount() == TouchCountDetect.TouchCount.More)
+            if (TouchCountDetect.Instance.GetCount() == TouchCountDetect.TouchCount.More)
             {
                 if (isTouchOne)
                 {
@@ -64,7 +64,7 @@ public class CameraMoveCon : MonoBehaviour
         {
             // Cleared so that lifting back to one finger seeds a new start point.
             isTouchOne = false;
-            if (TouchCountDetect.Instance.GetCcount() == TouchCountDetect.TouchCount.More)
+            if (TouchCountDetect.Instance.GetCount() == TouchCountDetect.TouchCount.More)
             {
                 if (Input.GetTouch(1).phase == TouchPhase.Began)
                 {

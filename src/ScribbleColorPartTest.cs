@@ -27,9 +27,9 @@ public class ScribbleColorPartTest : MonoBehaviour {
         if (!enabled) return;
         if (InputUtil.CheckMouseOnUI()) return;
         if (Input.touchCount > 1) return;
-        // A single touch with a nonzero count from TouchCountDetect cancels the stroke; clearing
+        // A single touch while TouchCountDetect still reports More cancels the stroke; clearing
         // preTouchPos makes the next held frame start a fresh stroke.
-        if (Input.touchCount == 1 && TouchCountDetect.Instance.GetCcount() != 0) {
+        if (Input.touchCount == 1 && TouchCountDetect.Instance.GetCount() != TouchCountDetect.TouchCount.One) {
             preTouchPos = Vector3.zero;
             return;
         }

@@ -27,7 +27,7 @@ public class ScribleTexturePartTest : MonoBehaviour {
         if (!enabled) return;
         if (InputUtil.CheckMouseOnUI()) return;
         if (Input.touchCount > 1) return;
-        if (Input.touchCount == 1 && TouchCountDetect.Instance.GetCcount() != 0) {
+        if (Input.touchCount == 1 && TouchCountDetect.Instance.GetCount() != TouchCountDetect.TouchCount.One) {
             preTouchPos = Vector3.zero;
             return;
         }

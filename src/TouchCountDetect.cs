@@ -34,7 +34,7 @@ public class TouchCountDetect : MonoBehaviour
     }
 
     // Read from the input each call too, so a query in the frame of the change is right.
-    public TouchCount GetCcount()
+    public TouchCount GetCount()
     {
         Detect();
         return count;
