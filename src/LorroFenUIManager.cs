@@ -33,7 +33,7 @@ public class LorroFenUIManager : MonoBehaviour {
         {
             if (ExchangePrefab == null)
                 ExchangePrefab = Resources.Load("Lorrofen/UI_Exchange") as GameObject;
-            GameObject g = GameObject.Instantiate(ExchangePrefab) as GameObject;
+            GameObject g = GameObject.Instantiate(ExchangePrefab);
             g.name = "UI_Exchange";
             g.SetActive(true);
             // The page is parented first, then its scale is reset and its offsets are zeroed. This
@@ -54,7 +54,7 @@ public class LorroFenUIManager : MonoBehaviour {
         {
             if (AboutPagePrefab == null)
                 AboutPagePrefab = Resources.Load("Lorrofen/UI_AboutUs") as GameObject;
-            GameObject g = GameObject.Instantiate(AboutPagePrefab) as GameObject;
+            GameObject g = GameObject.Instantiate(AboutPagePrefab);
             g.name = "AboutUs";
             g.SetActive(true);
             g.transform.SetParent(canvas);
@@ -72,7 +72,7 @@ public class LorroFenUIManager : MonoBehaviour {
         {
             if (ADshowPrefab == null)
                 ADshowPrefab = Resources.Load("Lorrofen/UI_ADtip") as GameObject;
-            GameObject g = GameObject.Instantiate(ADshowPrefab) as GameObject;
+            GameObject g = GameObject.Instantiate(ADshowPrefab);
             g.name = "ADTip";
             g.SetActive(true);
             g.transform.SetParent(canvas);
@@ -90,7 +90,7 @@ public class LorroFenUIManager : MonoBehaviour {
         {
             if (unlockPrefab == null)
                 unlockPrefab = Resources.Load("Lorrofen/evaluteUnlock") as GameObject;
-            GameObject g = GameObject.Instantiate(unlockPrefab) as GameObject;
+            GameObject g = GameObject.Instantiate(unlockPrefab);
             g.name = "evaluteUnlock";
             g.SetActive(true);
             g.transform.SetParent(canvas);
@@ -112,7 +112,7 @@ public class LorroFenUIManager : MonoBehaviour {
         {
             if (shop1Prefab == null)
                 shop1Prefab = Resources.Load("Lorrofen/UI_shop1") as GameObject;
-            GameObject g = GameObject.Instantiate(shop1Prefab) as GameObject;
+            GameObject g = GameObject.Instantiate(shop1Prefab);
             g.SetActive(true);
             g.transform.SetParent(canvas);
             g.transform.localScale = Vector3.one;
@@ -130,7 +130,7 @@ public class LorroFenUIManager : MonoBehaviour {
         {
             if (shop2Prefab == null)
                 shop2Prefab = Resources.Load("Lorrofen/UI_shop2") as GameObject;
-            GameObject g = GameObject.Instantiate(shop2Prefab) as GameObject;
+            GameObject g = GameObject.Instantiate(shop2Prefab);
             g.SetActive(true);
             g.transform.SetParent(canvas);
             g.transform.localScale = Vector3.one;
@@ -148,7 +148,7 @@ public class LorroFenUIManager : MonoBehaviour {
         {
             if (shop3Prefab == null)
                 shop3Prefab = Resources.Load("Lorrofen/UI_shop3") as GameObject;
-            GameObject g = GameObject.Instantiate(shop3Prefab) as GameObject;
+            GameObject g = GameObject.Instantiate(shop3Prefab);
             g.SetActive(true);
             g.transform.SetParent(canvas);
             g.transform.localScale = Vector3.one;
@@ -169,7 +169,7 @@ public class LorroFenUIManager : MonoBehaviour {
         {
             if (EvaluteLorroFenPrefab == null)
                 EvaluteLorroFenPrefab = Resources.Load("Lorrofen/UI_EvalutePage") as GameObject;
-            GameObject g = GameObject.Instantiate(EvaluteLorroFenPrefab) as GameObject;
+            GameObject g = GameObject.Instantiate(EvaluteLorroFenPrefab);
             g.name = "Evalute";
             g.SetActive(true);
             g.transform.SetParent(canvas);

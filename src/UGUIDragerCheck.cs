@@ -33,10 +33,8 @@ public class UGUIDragerCheck: MonoBehaviour
             // Colliders are appended without a duplicate check, so one passed twice is also
             // reported out twice.
             m_Current.Add(cols[i]);
-            string selfName = cols[i].gameObject.name;
             if (gameObject != null)
             {
-                string hostName = gameObject.name;
                 if (onHover != null)
                 {
                     onHover(cols[i].gameObject, gameObject, cols[i].gameObject.name);

@@ -94,8 +94,8 @@ public class drawlinesC : MonoBehaviour
     void SetScribbleSize()
     {
         //ScribbleColorCanvas的画布像素大小
-        scribbleNode.Find("ScribbleColorCanvas").GetComponent<ScribblePainter>().canvasWidth  = (int)730;
-        scribbleNode.Find("ScribbleColorCanvas").GetComponent<ScribblePainter>().canvasHeight = (int)730;
+        scribbleNode.Find("ScribbleColorCanvas").GetComponent<ScribblePainter>().canvasWidth  = 730;
+        scribbleNode.Find("ScribbleColorCanvas").GetComponent<ScribblePainter>().canvasHeight = 730;
     }
 
     public void QuitBtnClick(Button button)
