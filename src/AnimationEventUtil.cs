@@ -31,9 +31,9 @@ public class AnimationEventUtil : MonoBehaviour
 
     private void AddAnimationEndEvents()
     {
-        foreach (var animation in GetComponentsInChildren<Armature>())
+        foreach (var armature in GetComponentsInChildren<Armature>())
         {
-            Animator animator = animation.animator;
+            Animator animator = armature.animator;
 
             if (null == animator || null == animator.runtimeAnimatorController)
             {

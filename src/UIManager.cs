@@ -549,12 +549,12 @@ public class UIManager : MonoBehaviour {
         {
             sharePrefab = Resources.Load<GameObject>("UIPrefab/UI_share"); //创建Prefabs
         }
-        GameObject message = GameObject.Instantiate(sharePrefab);
-        message.name = "Share";
-        message.SetActive(true);
-        message.transform.SetParent(canvas);
-        message.transform.localScale = Vector3.one;
-        message.transform.GetComponent<RectTransform>().offsetMax = Vector2.zero;
-        message.transform.GetComponent<RectTransform>().offsetMin = Vector2.zero;
+        GameObject share = GameObject.Instantiate(sharePrefab);
+        share.name = "Share";
+        share.SetActive(true);
+        share.transform.SetParent(canvas);
+        share.transform.localScale = Vector3.one;
+        share.transform.GetComponent<RectTransform>().offsetMax = Vector2.zero;
+        share.transform.GetComponent<RectTransform>().offsetMin = Vector2.zero;
     }
 }

@@ -62,18 +62,18 @@ public class UI_Start : MonoBehaviour
         UIManager.instance.ShowMainShopPage(transform);
     }
 
-    void OnParentArgee()
+    void OnParentAgree()
     {
         OpenWebPage.instance.OpenEvaluationAppstore();
-        parentalgate.onParentAgree -= OnParentArgee;
-        parentalgate.onParentNotAgree -= OnParentNotArgee;
+        parentalgate.onParentAgree -= OnParentAgree;
+        parentalgate.onParentNotAgree -= OnParentNotAgree;
         Destroy(parentalgate.gameObject);
     }
 
-    void OnParentNotArgee()
+    void OnParentNotAgree()
     {
-        parentalgate.onParentAgree -= OnParentArgee;
-        parentalgate.onParentNotAgree -= OnParentNotArgee;
+        parentalgate.onParentAgree -= OnParentAgree;
+        parentalgate.onParentNotAgree -= OnParentNotAgree;
         Destroy(parentalgate.gameObject);
     }
 
